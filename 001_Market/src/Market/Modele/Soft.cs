@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics;
-using Microsoft.WindowsAPICodePack.Shell;
 using System.Drawing;
 using System.IO;
 using System.Timers;

@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace Market.Modele
+{
+    /// <summary>
+    /// Modele partage par toutes les classes : parametres, serveur, listes de logiciels et fenetre principale
+    /// </summary>
+    public class Master
+    {
+        public Parametres param;
+        public Login log;
+        public Connexion connect;
+        public InstalledSofts installed;
+        public AviableSofts aviables;
+
+        public bool french = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "fr";
+        public bool Is64bit = Environment.Is64BitOperatingSystem;
+
+        /// <summary>
+        /// adresse du serveur, ou se trouvent aussi les icones
+        /// </summary>
+        public string baseurl = "http://market-server.example/market/";
+
+        /// <summary>
+        /// fenetre principale, dont fillGrid remplit la grille
+        /// </summary>
+        public PagePrincipale page;
+
+        #region installation
+
+        public Process installeur;
+        public Process uninstalleur;
+        public Thread downloader;
+        public bool pause;
+
+        /// <summary>
+        /// installation sur la machine hostname
+        /// </summary>
+        public bool remote;
+        public string hostname;
+
+        public List<Task> TodoList = new List<Task>();
+        public Task runningtask;
+
+        #endregion
+
+        /// <summary>
+        /// installation (install) ou desinstallation d'un logiciel
+        /// </summary>
+        public class Task
+        {
+            public Soft soft;
+            public bool install;
+
+            public Task(Soft soft, bool install)
+            {
+                this.soft = soft;
+                this.install = install;
+            }
+
+            /// <summary>
+            /// deux taches sont egales quand elles concernent le meme logiciel
+            /// </summary>
+            public override bool Equals(object obj)
+            {
+                Task other = obj as Task;
+                return other != null && other.soft.ID == soft.ID;
+            }
+
+            public override int GetHashCode()
+            {
+                return soft.ID;
+            }
+        }
+
+        public Master()
+        {
+            param = Parametres.load();
+            log = new Login(this);
+            connect = new Connexion(this);
+            installed = new InstalledSofts(this);
+            aviables = new AviableSofts(this);
+        }
+
+        /// <summary>
+        /// dossier temporaire du programme
+        /// </summary>
+        public string getTempPath()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "Market");
+            Directory.CreateDirectory(path);
+            return path;
+        }
+
+        /// <summary>
+        /// Remplit la grille de la fenetre principale, une ligne par logiciel disponible
+        /// </summary>
+        public void fillGrid(bool full, Soft selected, bool notify)
+        {
+            List<Soft> liste = aviables.genereList(full);
+            if (liste == null)
+                return;
+
+            string[] status = french ? new string[] { "A jour", "Mise a jour disponible", "Non installe" }
+                                     : new string[] { "Up to date", "Update available", "Not installed" };
+            DataGridView grid = page.grid;
+            grid.Rows.Clear();
+            foreach (Soft s in liste)
+            {
+                if (full)
+                    s.DeleteIcon();
+                s.getIcon();
+                Soft.enumstatus etat = !s.installed ? Soft.enumstatus.notinstalled : s.isUpdatable() ? Soft.enumstatus.updatable : Soft.enumstatus.uptodate;
+                DataGridViewRow row = (DataGridViewRow)grid.RowTemplate.Clone();
+                row.CreateCells(grid, s.icon, s.nom, s.categorie,
+                    s.versioninstalled == null ? "" : s.versioninstalled.ToString(),
+                    s.versionaviable == null ? "" : s.versionaviable.ToString(),
+                    (s.filesize / 1048576.0).ToString("0.0") + (french ? " Mo" : " MB"),
+                    status[(int)etat]);
+                row.Tag = s;
+                grid.Rows.Add(row);
+                if (selected != null && s.ID == selected.ID)
+                    grid.CurrentCell = row.Cells[1];
+            }
+        }
+    }
+}

@@ -1,0 +1,160 @@
+using System;
+using System.Windows.Forms;
+namespace Market {
+	public partial class PagePrincipale : System.Windows.Forms.Form {
+		private System.ComponentModel.IContainer components = null;
+		protected override void Dispose(bool disposing) {
+			if(disposing && (components != null))
+				components.Dispose();
+			base.Dispose(disposing);
+		}
+
+		#region Windows Form Designer generated code
+
+		private void InitializeComponent() {
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(PagePrincipale));
+			this.grid = new System.Windows.Forms.DataGridView();
+			this.colIcon = new System.Windows.Forms.DataGridViewImageColumn();
+			this.colNom = new System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.colCategorie = new System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.colInstalled = new System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.colAviable = new System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.colSize = new System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.colStatus = new System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.labelDescription = new System.Windows.Forms.Label();
+			this.linkSite = new System.Windows.Forms.LinkLabel();
+			((System.ComponentModel.ISupportInitialize)(this.grid)).BeginInit();
+			this.SuspendLayout();
+			// 
+			// grid
+			// 
+			this.grid.AllowUserToAddRows = false;
+			this.grid.AllowUserToDeleteRows = false;
+			this.grid.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+			this.grid.BackgroundColor = System.Drawing.Color.Black;
+			this.grid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this.colIcon,
+            this.colNom,
+            this.colCategorie,
+            this.colInstalled,
+            this.colAviable,
+            this.colSize,
+            this.colStatus});
+			this.grid.DefaultCellStyle.BackColor = System.Drawing.Color.Black;
+			this.grid.DefaultCellStyle.ForeColor = System.Drawing.Color.White;
+			this.grid.Location = new System.Drawing.Point(12, 12);
+			this.grid.MultiSelect = false;
+			this.grid.Name = "grid";
+			this.grid.ReadOnly = true;
+			this.grid.RowHeadersVisible = false;
+			this.grid.RowTemplate.Height = 34;
+			this.grid.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
+			this.grid.Size = new System.Drawing.Size(736, 300);
+			this.grid.TabIndex = 0;
+			this.grid.SelectionChanged += new System.EventHandler(this.grid_SelectionChanged);
+			// 
+			// colIcon
+			// 
+			this.colIcon.DefaultCellStyle.NullValue = null;
+			this.colIcon.HeaderText = "";
+			this.colIcon.Name = "colIcon";
+			this.colIcon.ReadOnly = true;
+			this.colIcon.Width = 40;
+			// 
+			// colNom
+			// 
+			this.colNom.HeaderText = "Nom";
+			this.colNom.Name = "colNom";
+			this.colNom.ReadOnly = true;
+			this.colNom.Width = 160;
+			// 
+			// colCategorie
+			// 
+			this.colCategorie.HeaderText = "Catégorie";
+			this.colCategorie.Name = "colCategorie";
+			this.colCategorie.ReadOnly = true;
+			// 
+			// colInstalled
+			// 
+			this.colInstalled.HeaderText = "Version installée";
+			this.colInstalled.Name = "colInstalled";
+			this.colInstalled.ReadOnly = true;
+			// 
+			// colAviable
+			// 
+			this.colAviable.HeaderText = "Version disponible";
+			this.colAviable.Name = "colAviable";
+			this.colAviable.ReadOnly = true;
+			// 
+			// colSize
+			// 
+			this.colSize.HeaderText = "Taille";
+			this.colSize.Name = "colSize";
+			this.colSize.ReadOnly = true;
+			this.colSize.Width = 70;
+			// 
+			// colStatus
+			// 
+			this.colStatus.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+			this.colStatus.HeaderText = "Etat";
+			this.colStatus.Name = "colStatus";
+			this.colStatus.ReadOnly = true;
+			// 
+			// labelDescription
+			// 
+			this.labelDescription.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+			this.labelDescription.Location = new System.Drawing.Point(12, 320);
+			this.labelDescription.Name = "labelDescription";
+			this.labelDescription.Size = new System.Drawing.Size(736, 40);
+			this.labelDescription.TabIndex = 1;
+			// 
+			// linkSite
+			// 
+			this.linkSite.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+			this.linkSite.AutoSize = true;
+			this.linkSite.LinkColor = System.Drawing.Color.Yellow;
+			this.linkSite.Location = new System.Drawing.Point(12, 365);
+			this.linkSite.Name = "linkSite";
+			this.linkSite.Size = new System.Drawing.Size(0, 13);
+			this.linkSite.TabIndex = 2;
+			this.linkSite.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkSite_LinkClicked);
+			// 
+			// PagePrincipale
+			// 
+			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.BackColor = System.Drawing.Color.Black;
+			this.ClientSize = new System.Drawing.Size(760, 480);
+			this.Controls.Add(this.linkSite);
+			this.Controls.Add(this.labelDescription);
+			this.Controls.Add(this.grid);
+			this.ForeColor = System.Drawing.Color.White;
+			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+			this.Name = "PagePrincipale";
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+			this.Text = "Altetro Market";
+			this.Load += new System.EventHandler(this.PagePrincipale_Load);
+			((System.ComponentModel.ISupportInitialize)(this.grid)).EndInit();
+			this.ResumeLayout(false);
+			this.PerformLayout();
+
+		}
+
+		#endregion
+
+		public DataGridView grid;
+		private DataGridViewImageColumn colIcon;
+		private DataGridViewTextBoxColumn colNom;
+		private DataGridViewTextBoxColumn colCategorie;
+		private DataGridViewTextBoxColumn colInstalled;
+		private DataGridViewTextBoxColumn colAviable;
+		private DataGridViewTextBoxColumn colSize;
+		private DataGridViewTextBoxColumn colStatus;
+		private Label labelDescription;
+		private LinkLabel linkSite;
+
+	}
+}

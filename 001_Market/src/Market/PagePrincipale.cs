@@ -1,0 +1,60 @@
+using System;
+using System.Windows.Forms;
+using Market.Modele;
+
+namespace Market
+{
+    public partial class PagePrincipale : Form
+    {
+        private Master modele;
+
+        public PagePrincipale(Master m)
+        {
+            this.modele = m;
+            modele.page = this;
+            InitializeComponent();
+        }
+
+        private void PagePrincipale_Load(object sender, EventArgs e)
+        {
+            // The designer texts are French, so only English needs overwriting here.
+            if(!modele.french)
+            {
+                colNom.HeaderText = "Name";
+                colCategorie.HeaderText = "Category";
+                colInstalled.HeaderText = "Installed version";
+                colAviable.HeaderText = "Available version";
+                colSize.HeaderText = "Size";
+                colStatus.HeaderText = "Status";
+            }
+            modele.fillGrid(true, null, true);
+        }
+
+        /// <summary>
+        /// logiciel de la ligne selectionnee
+        /// </summary>
+        private Soft selection()
+        {
+            return grid.SelectedRows.Count == 0 ? null : (Soft)grid.SelectedRows[0].Tag;
+        }
+
+        private void grid_SelectionChanged(object sender, EventArgs e)
+        {
+            Soft soft = selection();
+            labelDescription.Text = soft == null ? "" : (modele.french ? soft.description : soft.descriptionen);
+            linkSite.Text = soft == null ? "" : soft.site;
+        }
+
+        private void linkSite_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            try
+            {
+                System.Diagnostics.Process.Start(linkSite.Text);
+            }
+            catch (Exception ex)
+            {
+                modele.connect.serveurRequest(Connexion.requesttype.erreur, ex.ToString());
+            }
+        }
+    }
+}
