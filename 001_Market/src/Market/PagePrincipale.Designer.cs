@@ -23,6 +23,11 @@ namespace Market {
 			this.colStatus = new System.Windows.Forms.DataGridViewTextBoxColumn();
 			this.labelDescription = new System.Windows.Forms.Label();
 			this.linkSite = new System.Windows.Forms.LinkLabel();
+			this.BtInstall = new System.Windows.Forms.Button();
+			this.BtUninstall = new System.Windows.Forms.Button();
+			this.BtPause = new System.Windows.Forms.Button();
+			this.progressBar = new System.Windows.Forms.ProgressBar();
+			this.labelInfos = new System.Windows.Forms.Label();
 			((System.ComponentModel.ISupportInitialize)(this.grid)).BeginInit();
 			this.SuspendLayout();
 			// 
@@ -122,12 +127,71 @@ namespace Market {
 			this.linkSite.TabIndex = 2;
 			this.linkSite.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkSite_LinkClicked);
 			// 
+			// BtInstall
+			// 
+			this.BtInstall.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+			this.BtInstall.ForeColor = System.Drawing.Color.Black;
+			this.BtInstall.Location = new System.Drawing.Point(12, 390);
+			this.BtInstall.Name = "BtInstall";
+			this.BtInstall.Size = new System.Drawing.Size(150, 23);
+			this.BtInstall.TabIndex = 3;
+			this.BtInstall.Text = "Installer / Mettre à jour";
+			this.BtInstall.BackColor = System.Drawing.SystemColors.Control;
+			this.BtInstall.Click += new System.EventHandler(this.BtInstall_Click);
+			// 
+			// BtUninstall
+			// 
+			this.BtUninstall.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+			this.BtUninstall.ForeColor = System.Drawing.Color.Black;
+			this.BtUninstall.Location = new System.Drawing.Point(168, 390);
+			this.BtUninstall.Name = "BtUninstall";
+			this.BtUninstall.Size = new System.Drawing.Size(100, 23);
+			this.BtUninstall.TabIndex = 4;
+			this.BtUninstall.Text = "Désinstaller";
+			this.BtUninstall.BackColor = System.Drawing.SystemColors.Control;
+			this.BtUninstall.Click += new System.EventHandler(this.BtUninstall_Click);
+			// 
+			// BtPause
+			// 
+			this.BtPause.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+			this.BtPause.ForeColor = System.Drawing.Color.Black;
+			this.BtPause.Location = new System.Drawing.Point(274, 390);
+			this.BtPause.Name = "BtPause";
+			this.BtPause.Size = new System.Drawing.Size(100, 23);
+			this.BtPause.TabIndex = 5;
+			this.BtPause.Text = "Pause";
+			this.BtPause.BackColor = System.Drawing.SystemColors.Control;
+			this.BtPause.Click += new System.EventHandler(this.BtPause_Click);
+			// 
+			// progressBar
+			// 
+			this.progressBar.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+			this.progressBar.Location = new System.Drawing.Point(12, 424);
+			this.progressBar.Name = "progressBar";
+			this.progressBar.Size = new System.Drawing.Size(736, 20);
+			this.progressBar.TabIndex = 6;
+			// 
+			// labelInfos
+			// 
+			this.labelInfos.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+			this.labelInfos.AutoSize = true;
+			this.labelInfos.Location = new System.Drawing.Point(12, 452);
+			this.labelInfos.Name = "labelInfos";
+			this.labelInfos.Size = new System.Drawing.Size(0, 13);
+			this.labelInfos.TabIndex = 7;
+			// 
 			// PagePrincipale
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.BackColor = System.Drawing.Color.Black;
 			this.ClientSize = new System.Drawing.Size(760, 480);
+			this.Controls.Add(this.labelInfos);
+			this.Controls.Add(this.progressBar);
+			this.Controls.Add(this.BtPause);
+			this.Controls.Add(this.BtUninstall);
+			this.Controls.Add(this.BtInstall);
 			this.Controls.Add(this.linkSite);
 			this.Controls.Add(this.labelDescription);
 			this.Controls.Add(this.grid);
@@ -155,6 +219,11 @@ namespace Market {
 		private DataGridViewTextBoxColumn colStatus;
 		private Label labelDescription;
 		private LinkLabel linkSite;
+		private Button BtInstall;
+		private Button BtUninstall;
+		private Button BtPause;
+		private ProgressBar progressBar;
+		private Label labelInfos;
 
 	}
 }

@@ -26,6 +26,8 @@ namespace Market
                 colAviable.HeaderText = "Available version";
                 colSize.HeaderText = "Size";
                 colStatus.HeaderText = "Status";
+                BtInstall.Text = "Install / Update";
+                BtUninstall.Text = "Uninstall";
             }
             modele.fillGrid(true, null, true);
         }
@@ -43,6 +45,34 @@ namespace Market
             Soft soft = selection();
             labelDescription.Text = soft == null ? "" : (modele.french ? soft.description : soft.descriptionen);
             linkSite.Text = soft == null ? "" : soft.site;
+        }
+
+        private void BtInstall_Click(object sender, EventArgs e)
+        {
+            if (selection() != null)
+                modele.addTask(new Master.Task(selection(), true));
+        }
+
+        private void BtUninstall_Click(object sender, EventArgs e)
+        {
+            if (selection() != null)
+                modele.addTask(new Master.Task(selection(), false));
+        }
+
+        private void BtPause_Click(object sender, EventArgs e)
+        {
+            modele.pause = !modele.pause;
+            BtPause.Text = modele.pause ? (modele.french ? "Reprendre" : "Resume") : "Pause";
+        }
+
+        /// <summary>
+        /// progression du logiciel en cours ; -1 quand elle est inconnue
+        /// </summary>
+        public void showProgress(int progress, string infos)
+        {
+            progressBar.Style = progress == -1 ? ProgressBarStyle.Marquee : ProgressBarStyle.Continuous;
+            progressBar.Value = Math.Max(0, progress);
+            labelInfos.Text = infos;
         }
 
         private void linkSite_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

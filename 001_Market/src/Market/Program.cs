@@ -15,7 +15,17 @@ namespace Market
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Master modele = new Master();
+            // /remote HOST : installation sur une autre machine
+            int remote = Array.IndexOf(args, "/remote");
+            if (remote >= 0 && remote + 1 < args.Length)
+            {
+                modele.remote = true;
+                modele.hostname = args[remote + 1];
+            }
             Application.Run(new PagePrincipale(modele));
+            // un telechargement en cours s'arrete avec le programme
+            if (modele.downloader != null)
+                modele.downloader.Abort();
             modele.param.save();
         }
     }

@@ -58,7 +58,8 @@ namespace Market.Modele
                               Version3 = subkey.GetValue("VersionMajor"),
                               Uninstall = subkey.GetValue("UninstallString"),
                               InstallLocation=subkey.GetValue("InstallLocation"),
-                              Exec = subkey.GetValue("DisplayIcon")
+                              Exec = subkey.GetValue("DisplayIcon"),
+                              Key = subkey
                           };
 
       			foreach (var p in programs){
@@ -115,6 +116,8 @@ namespace Market.Modele
 		                listeExec.Add("");
 		            }
 		            else{listeExec.Add(p.Exec.ToString());}
+		            // Closed once read, so the next refresh reads the entry again.
+		            p.Key.Close();
       			}
     }catch{}
 		}

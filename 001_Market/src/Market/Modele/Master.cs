@@ -89,6 +89,61 @@ namespace Market.Modele
         }
 
         /// <summary>
+        /// Ajoute une tache a la file, sauf si elle y est deja ou en cours
+        /// </summary>
+        public void addTask(Task task)
+        {
+            if (task.Equals(runningtask) || TodoList.Contains(task))
+                return;
+            TodoList.Add(task);
+            nextTask();
+        }
+
+        /// <summary>
+        /// Demarre la tache suivante quand aucune ne tourne
+        /// </summary>
+        private void nextTask()
+        {
+            if (runningtask != null || TodoList.Count == 0)
+                return;
+            runningtask = TodoList[0];
+            TodoList.RemoveAt(0);
+            runningtask.soft.updateProgress += progressChanged;
+            if (!(runningtask.install ? runningtask.soft.startUpdate() : runningtask.soft.startUninstall(false)))
+                endTask();
+        }
+
+        /// <summary>
+        /// Fin de la tache en cours : relit l'etat installe et passe a la suivante
+        /// </summary>
+        private void endTask()
+        {
+            Soft soft = runningtask.soft;
+            soft.updateProgress -= progressChanged;
+            runningtask = null;
+            fillGrid(false, soft, false);
+            nextTask();
+        }
+
+        /// <summary>
+        /// Progression du logiciel en cours, signalee depuis d'autres threads : transmise a la fenetre
+        /// </summary>
+        private void progressChanged(object sender, EventArgs e)
+        {
+            Soft soft = (Soft)sender;
+            int progress = soft.progress;
+            string infos = soft.infos;
+            page.BeginInvoke(new MethodInvoker(delegate
+            {
+                if (runningtask == null || runningtask.soft != soft)
+                    return;
+                page.showProgress(progress, infos);
+                if (progress == 100)
+                    endTask();
+            }));
+        }
+
+        /// <summary>
         /// dossier temporaire du programme
         /// </summary>
         public string getTempPath()

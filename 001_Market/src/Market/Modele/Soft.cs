@@ -370,7 +370,7 @@ namespace Market.Modele
                         }
                     }
 
-                    modele.uninstalleur.StartInfo.WorkingDirectory = @"C:\Windows\System32";
+                    modele.uninstalleur.StartInfo.WorkingDirectory = Environment.SystemDirectory;
 
                     t = new System.Timers.Timer(100);
                     t.AutoReset = true;

@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using Market.Modele;
+using Xunit;
+
+namespace Market.Tests
+{
+    public class InstallTests : MarketTest
+    {
+        private Master modele = new Master();
+        private PagePrincipale page;
+
+        public InstallTests()
+        {
+            modele.Is64bit = true;
+            page = new PagePrincipale(modele);
+            page.Show();
+        }
+
+        /// <summary>
+        /// Installs an older version with its own setup from the stand-in server, then reads the list again.
+        /// </summary>
+        private void ancienne(int version)
+        {
+            string setup = Path.Combine(Serveur.dossier, "setup" + version + ".exe");
+            new WebClient().DownloadFile("http://market-server.example/market/setup" + version + ".exe", setup);
+            Process.Start(setup).WaitForExit();
+            modele.fillGrid(false, null, false);
+        }
+
+        private Soft executer(int softid, bool install)
+        {
+            modele.addTask(new Master.Task(modele.aviables.getByID(softid), install));
+            attendre(() => modele.runningtask == null && modele.TodoList.Count == 0);
+            return modele.aviables.getByID(softid);
+        }
+
+        [Fact]
+        public void InstallLeavesTheSoftAtTheCatalogVersion()
+        {
+            Soft web = executer(1, true);
+            Assert.True(web.installed);
+            Assert.Equal("2", web.versioninstalled.ToString());
+            Assert.Contains("download {", log());
+        }
+
+        [Fact]
+        public void UpdateOfAnOlderVersion()
+        {
+            ancienne(201);
+            modele.param.channel = "beta";
+            modele.fillGrid(true, null, false);
+            Assert.True(modele.aviables.getByID(2).isUpdatable());
+            Assert.Equal("3.2", executer(2, true).versioninstalled.ToString());
+        }
+
+        [Fact]
+        public void Uninstall()
+        {
+            ancienne(101);
+            Assert.True(modele.aviables.getByID(1).installed);
+            Assert.False(executer(1, false).installed);
+        }
+
+        [Fact]
+        public void NeedremoveUninstallsThenInstalls()
+        {
+            ancienne(401);
+            List<string> infos = new List<string>();
+            modele.aviables.getByID(4).updateProgress += (s, e) => infos.Add(((Soft)s).infos);
+            Assert.Equal("2", executer(4, true).versioninstalled.ToString());
+            Assert.True(infos.IndexOf("Uninstalling Sheet Calc ...") < infos.IndexOf("Installing Sheet Calc ..."));
+            Assert.Contains("Uninstalling Sheet Calc ...", infos);
+        }
+
+        [Fact]
+        public void TaskForAQueuedSoftIsNotAdded()
+        {
+            modele.pause = true;
+            modele.addTask(new Master.Task(modele.aviables.getByID(1), true));
+            modele.addTask(new Master.Task(modele.aviables.getByID(1), false));
+            modele.addTask(new Master.Task(modele.aviables.getByID(3), false));
+            modele.addTask(new Master.Task(modele.aviables.getByID(2), true));
+            modele.addTask(new Master.Task(modele.aviables.getByID(3), true));
+            Assert.Equal(1, modele.runningtask.soft.ID);
+            Assert.Equal(new[] { 3, 2 }, modele.TodoList.ConvertAll(t => t.soft.ID));
+            modele.pause = false;
+            attendre(() => modele.runningtask == null && modele.TodoList.Count == 0);
+            Assert.True(modele.aviables.getByID(1).installed);
+            Assert.False(modele.aviables.getByID(3).installed);
+            Assert.True(modele.aviables.getByID(2).installed);
+        }
+    }
+}
