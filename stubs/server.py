@@ -3,9 +3,10 @@
 
 It answers as an HTTP proxy would: start the programs with http_proxy=http://127.0.0.1:PORT
 and they keep their URLs. It reads its JSON data file at each request, so a run can change it.
-It serves request.php (the catalog, filtered by channel, and the reports, each written as one
-line to requests.log beside the data file), icon<ID>.png (a blank placeholder) and setup<ID>.exe
-for each version: the stand-in setup with the soft's name and version appended after its bytes.
+It serves request.php (the catalog, filtered by channel; ping, task and update for the accounts'
+computers, whose state it writes back to the data file; the reports, each written as one line to
+requests.log beside the data file), icon<ID>.png (a blank placeholder) and setup<ID>.exe for each
+version: the stand-in setup with the soft's name and version appended after its bytes.
 
 Usage: server.py PORT [DATA_FILE] [SETUP_EXE]
 """
@@ -55,10 +56,49 @@ def setup(data, version_id):
     return body + b'\0' * padding + payload + struct.pack('<i', len(payload))
 
 
+def ping(data, query, computer):
+    if computer is None:
+        computer = {'id': max([c['id'] for c in data['computers']], default=0) + 1, 'login': query['login'], 'softs': []}
+        data['computers'].append(computer)
+    for key in ('computername', 'os', 'channel', 'silent', 'popup'):
+        computer[key] = query.get(key, '')
+    return 'OK;%d;%s;%s;%s' % (computer['id'], computer['channel'], computer['silent'], computer['popup'])
+
+
+def task(data, query, computer):
+    return 'OK' + ''.join(';%d;%d;%s;%s' % (t['id'], t['softid'], t['action'], t['status'])
+                          for t in data['tasks'] if t['computerid'] == computer['id'])
+
+
+def update(data, query, computer):
+    numbers = range(1, 1 + sum(1 for key in query if key.startswith('softid')))
+    computer['softs'] = [{'softid': int(query['softid%d' % i]), 'version': query['version%d' % i],
+                          'status': query['status%d' % i]} for i in numbers]
+    installed = [s['softid'] for s in computer['softs'] if s['status'] == 'installed']
+    reported = [s['softid'] for s in computer['softs']]
+    for t in data['tasks']:
+        if t['computerid'] == computer['id'] and t['status'] in ('todo', 'installing') and (
+                t['softid'] in installed if t['action'] == 'install' else t['softid'] not in reported):
+            t['status'] = 'done'
+    return 'OK'
+
+
 def request(data, query):
     kind = query.get('request', '')
     if kind == 'list':
         return catalog(data, query.get('channel', ''))
+    if kind in ('ping', 'task', 'update'):
+        login = query.get('login')
+        if not any(a['login'] == login and a['pass'] == query.get('pass') for a in data['accounts']):
+            return 'NO'
+        computer = next((c for c in data['computers']
+                         if c['id'] == int(query.get('computerid') or 0) and c['login'] == login), None)
+        if computer is None and kind != 'ping':
+            return 'NO'
+        answer = {'ping': ping, 'task': task, 'update': update}[kind](data, query, computer)
+        with open(DATA, 'w') as f:
+            json.dump(data, f, indent=1)
+        return answer
     with open(LOG, 'a') as log:
         log.write(kind + ' ' + json.dumps(query) + '\n')
     return 'OK'

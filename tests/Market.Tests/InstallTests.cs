@@ -10,11 +10,12 @@ namespace Market.Tests
 {
     public class InstallTests : MarketTest
     {
-        private Master modele = new Master();
+        private Master modele;
         private PagePrincipale page;
 
         public InstallTests()
         {
+            modele = new Master();
             modele.Is64bit = true;
             page = new PagePrincipale(modele);
             page.Show();

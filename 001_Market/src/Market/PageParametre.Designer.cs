@@ -261,6 +261,7 @@ namespace Market {
 			this.cbPopup.TabIndex = 25;
 			this.cbPopup.Text = "Afficher des notifications";
 			this.cbPopup.UseVisualStyleBackColor = true;
+			this.cbPopup.CheckedChanged += new System.EventHandler(this.cbPopup_CheckedChanged);
 			// 
 			// PageParametre
 			// 

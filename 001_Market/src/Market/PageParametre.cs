@@ -194,6 +194,11 @@ namespace Market
             modele.param.silentInstall = CbSilent.Checked;
         }
 
+        private void cbPopup_CheckedChanged(object sender, EventArgs e)
+        {
+            modele.param.notifications = cbPopup.Checked;
+        }
+
         private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             try

@@ -12,6 +12,7 @@ namespace Market {
 		#region Windows Form Designer generated code
 
 		private void InitializeComponent() {
+			this.components = new System.ComponentModel.Container();
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(PagePrincipale));
 			this.grid = new System.Windows.Forms.DataGridView();
 			this.colIcon = new System.Windows.Forms.DataGridViewImageColumn();
@@ -28,6 +29,8 @@ namespace Market {
 			this.BtPause = new System.Windows.Forms.Button();
 			this.progressBar = new System.Windows.Forms.ProgressBar();
 			this.labelInfos = new System.Windows.Forms.Label();
+			this.BtParametres = new System.Windows.Forms.Button();
+			this.timerTasks = new System.Windows.Forms.Timer(this.components);
 			((System.ComponentModel.ISupportInitialize)(this.grid)).BeginInit();
 			this.SuspendLayout();
 			// 
@@ -181,12 +184,30 @@ namespace Market {
 			this.labelInfos.Size = new System.Drawing.Size(0, 13);
 			this.labelInfos.TabIndex = 7;
 			// 
+			// BtParametres
+			// 
+			this.BtParametres.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+			this.BtParametres.BackColor = System.Drawing.SystemColors.Control;
+			this.BtParametres.ForeColor = System.Drawing.Color.Black;
+			this.BtParametres.Location = new System.Drawing.Point(648, 390);
+			this.BtParametres.Name = "BtParametres";
+			this.BtParametres.Size = new System.Drawing.Size(100, 23);
+			this.BtParametres.TabIndex = 8;
+			this.BtParametres.Text = "Paramètres";
+			this.BtParametres.Click += new System.EventHandler(this.BtParametres_Click);
+			// 
+			// timerTasks
+			// 
+			this.timerTasks.Interval = 60000;
+			this.timerTasks.Tick += new System.EventHandler(this.timerTasks_Tick);
+			// 
 			// PagePrincipale
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.BackColor = System.Drawing.Color.Black;
 			this.ClientSize = new System.Drawing.Size(760, 480);
+			this.Controls.Add(this.BtParametres);
 			this.Controls.Add(this.labelInfos);
 			this.Controls.Add(this.progressBar);
 			this.Controls.Add(this.BtPause);
@@ -224,6 +245,8 @@ namespace Market {
 		private Button BtPause;
 		private ProgressBar progressBar;
 		private Label labelInfos;
+		private Button BtParametres;
+		private Timer timerTasks;
 
 	}
 }

@@ -28,8 +28,12 @@ namespace Market
                 colStatus.HeaderText = "Status";
                 BtInstall.Text = "Install / Update";
                 BtUninstall.Text = "Uninstall";
+                BtParametres.Text = "Settings";
             }
+            modele.log.connect(true);
             modele.fillGrid(true, null, true);
+            modele.updateTasks();
+            timerTasks.Start();
         }
 
         /// <summary>
@@ -63,6 +67,17 @@ namespace Market
         {
             modele.pause = !modele.pause;
             BtPause.Text = modele.pause ? (modele.french ? "Reprendre" : "Resume") : "Pause";
+        }
+
+        private void BtParametres_Click(object sender, EventArgs e)
+        {
+            new PageParametre(modele).ShowDialog(modele);
+            modele.param.save();
+        }
+
+        private void timerTasks_Tick(object sender, EventArgs e)
+        {
+            modele.updateTasks();
         }
 
         /// <summary>

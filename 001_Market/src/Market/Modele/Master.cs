@@ -100,6 +100,26 @@ namespace Market.Modele
         }
 
         /// <summary>
+        /// Taches demandees par le serveur pour cette machine
+        /// </summary>
+        public void updateTasks()
+        {
+            if (!log.connected || !log.updateTasks())
+                return;
+            foreach (Login.task t in log.tasklist)
+            {
+                Soft soft = aviables.getByID(t.softid);
+                if (soft == null)
+                    continue;
+                if (t.status == Login.task.enumstatus.todo)
+                    addTask(new Task(soft, t.action == Login.task.enumaction.install));
+                else if (t.status == Login.task.enumstatus.givingup)
+                    TodoList.Remove(new Task(soft, true));
+            }
+            log.updateServerSoft();
+        }
+
+        /// <summary>
         /// Demarre la tache suivante quand aucune ne tourne
         /// </summary>
         private void nextTask()
@@ -122,6 +142,7 @@ namespace Market.Modele
             soft.updateProgress -= progressChanged;
             runningtask = null;
             fillGrid(false, soft, false);
+            log.updateServerSoft();
             nextTask();
         }
 
