@@ -102,7 +102,7 @@ namespace Market.Tests
         public void RemoteTasksAreQueuedAndReportedDone()
         {
             modele.Is64bit = true;
-            using (PagePrincipale page = new PagePrincipale(modele))
+            using (PagePrincipale page = new PagePrincipale(modele, false))
             {
                 page.Show();
                 modele.log.connect("demo", "demo-password");

@@ -18,7 +18,7 @@ namespace Market.Tests
             entree("Sheet Calc", "DisplayName", "Sheet Calc", "DisplayVersion", "1.0");
             Master modele = new Master();
             modele.Is64bit = true;
-            using (PagePrincipale page = new PagePrincipale(modele))
+            using (PagePrincipale page = new PagePrincipale(modele, false))
             {
                 page.Show();
                 string[] lignes = page.grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>()
@@ -29,6 +29,34 @@ namespace Market.Tests
                     "Text Writer|Bureautique||5|2.9 MB|Not installed",
                     "Web Navigator|Internet||2|2.4 MB|Not installed" }, lignes);
                 Assert.NotNull(page.grid.Rows[0].Cells[0].Value);
+            }
+        }
+
+        [Fact]
+        public void UpdateNotificationOnlyWithNotificationsOn()
+        {
+            entree("Mail Courier", "DisplayName", "Mail Courier", "DisplayVersion", "3.0");
+            Master modele = new Master();
+            using (PagePrincipale page = new PagePrincipale(modele, false))
+            {
+                modele.fillGrid(true, null, true);
+                Assert.Equal("", page.notifyIcon.BalloonTipText);
+                modele.param.notifications = true;
+                modele.fillGrid(false, null, false);
+                Assert.Equal("", page.notifyIcon.BalloonTipText);
+                modele.fillGrid(false, null, true);
+                Assert.Equal("1 update(s) available", page.notifyIcon.BalloonTipText);
+            }
+        }
+
+        [Fact]
+        public void SilentStartKeepsTheWindowHidden()
+        {
+            using (PagePrincipale page = new PagePrincipale(new Master(), true))
+            {
+                page.Show();
+                attendre(() => !page.Visible);
+                Assert.True(page.notifyIcon.Visible);
             }
         }
 

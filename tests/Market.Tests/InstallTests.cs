@@ -17,7 +17,7 @@ namespace Market.Tests
         {
             modele = new Master();
             modele.Is64bit = true;
-            page = new PagePrincipale(modele);
+            page = new PagePrincipale(modele, false);
             page.Show();
         }
 

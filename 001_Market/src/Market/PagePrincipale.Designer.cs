@@ -31,6 +31,7 @@ namespace Market {
 			this.labelInfos = new System.Windows.Forms.Label();
 			this.BtParametres = new System.Windows.Forms.Button();
 			this.timerTasks = new System.Windows.Forms.Timer(this.components);
+			this.notifyIcon = new System.Windows.Forms.NotifyIcon(this.components);
 			((System.ComponentModel.ISupportInitialize)(this.grid)).BeginInit();
 			this.SuspendLayout();
 			// 
@@ -201,6 +202,12 @@ namespace Market {
 			this.timerTasks.Interval = 60000;
 			this.timerTasks.Tick += new System.EventHandler(this.timerTasks_Tick);
 			// 
+			// notifyIcon
+			// 
+			this.notifyIcon.Text = "Altetro Market";
+			this.notifyIcon.Visible = true;
+			this.notifyIcon.DoubleClick += new System.EventHandler(this.notifyIcon_DoubleClick);
+			// 
 			// PagePrincipale
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
@@ -222,6 +229,7 @@ namespace Market {
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "Altetro Market";
 			this.Load += new System.EventHandler(this.PagePrincipale_Load);
+			this.Shown += new System.EventHandler(this.PagePrincipale_Shown);
 			((System.ComponentModel.ISupportInitialize)(this.grid)).EndInit();
 			this.ResumeLayout(false);
 			this.PerformLayout();
@@ -247,6 +255,7 @@ namespace Market {
 		private Label labelInfos;
 		private Button BtParametres;
 		private Timer timerTasks;
+		public NotifyIcon notifyIcon;
 
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using Market.Modele;
 
@@ -8,11 +9,18 @@ namespace Market
     {
         private Master modele;
 
-        public PagePrincipale(Master m)
+        /// <summary>
+        /// demarrage avec /silent : seule l'icone de notification s'affiche
+        /// </summary>
+        private bool silent;
+
+        public PagePrincipale(Master m, bool silent)
         {
             this.modele = m;
+            this.silent = silent;
             modele.page = this;
             InitializeComponent();
+            notifyIcon.Icon = Icon.FromHandle(Properties.Resources.m64.GetHicon());
         }
 
         private void PagePrincipale_Load(object sender, EventArgs e)
@@ -34,6 +42,19 @@ namespace Market
             modele.fillGrid(true, null, true);
             modele.updateTasks();
             timerTasks.Start();
+        }
+
+        private void PagePrincipale_Shown(object sender, EventArgs e)
+        {
+            if (silent)
+                Hide();
+        }
+
+        private void notifyIcon_DoubleClick(object sender, EventArgs e)
+        {
+            Show();
+            WindowState = FormWindowState.Normal;
+            Activate();
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace Market
                 modele.remote = true;
                 modele.hostname = args[remote + 1];
             }
-            Application.Run(new PagePrincipale(modele));
+            Application.Run(new PagePrincipale(modele, Array.IndexOf(args, "/silent") >= 0));
             // un telechargement en cours s'arrete avec le programme
             if (modele.downloader != null)
                 modele.downloader.Abort();

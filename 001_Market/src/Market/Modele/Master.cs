@@ -187,12 +187,15 @@ namespace Market.Modele
                                      : new string[] { "Up to date", "Update available", "Not installed" };
             DataGridView grid = page.grid;
             grid.Rows.Clear();
+            int updates = 0;
             foreach (Soft s in liste)
             {
                 if (full)
                     s.DeleteIcon();
                 s.getIcon();
                 Soft.enumstatus etat = !s.installed ? Soft.enumstatus.notinstalled : s.isUpdatable() ? Soft.enumstatus.updatable : Soft.enumstatus.uptodate;
+                if (etat == Soft.enumstatus.updatable)
+                    updates++;
                 DataGridViewRow row = (DataGridViewRow)grid.RowTemplate.Clone();
                 row.CreateCells(grid, s.icon, s.nom, s.categorie,
                     s.versioninstalled == null ? "" : s.versioninstalled.ToString(),
@@ -203,6 +206,12 @@ namespace Market.Modele
                 grid.Rows.Add(row);
                 if (selected != null && s.ID == selected.ID)
                     grid.CurrentCell = row.Cells[1];
+            }
+
+            if (notify && param.notifications && updates > 0)
+            {
+                page.notifyIcon.BalloonTipText = updates + (french ? " mise(s) a jour disponible(s)" : " update(s) available");
+                page.notifyIcon.ShowBalloonTip(5000);
             }
         }
     }
