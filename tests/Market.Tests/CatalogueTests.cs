@@ -24,6 +24,7 @@ namespace Market.Tests
                 string[] lignes = page.grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>()
                     .Select(r => string.Join("|", r.Cells.Cast<System.Windows.Forms.DataGridViewCell>().Skip(1).Select(c => c.Value))).ToArray();
                 Assert.Equal(new[] {
+                    "Altetro Market|Internet||1.1|0.9 MB|Not installed",
                     "Mail Courier|Internet||3.1|1.4 MB|Not installed",
                     "Sheet Calc|Bureautique|1|2|1.1 MB|Update available",
                     "Text Writer|Bureautique||5|2.9 MB|Not installed",
@@ -68,7 +69,7 @@ namespace Market.Tests
             List<Soft> liste = modele.aviables.genereList(true);
             Assert.Equal("2", soft(liste, "Web Navigator").versionaviable.ToString());
             Assert.Equal(new[] { "1.2" }, soft(liste, "Web Navigator").versiondesuet);
-            Assert.Equal(4, liste.Count);
+            Assert.Equal(5, liste.Count);
 
             modele.Is64bit = false;
             liste = modele.aviables.genereList(false);
@@ -92,7 +93,7 @@ namespace Market.Tests
             List<Soft> liste = modele.aviables.genereList(true);
             modele.baseurl = "http://127.0.0.1:1/";
             Assert.Same(liste, modele.aviables.genereList(true));
-            Assert.Equal(4, liste.Count);
+            Assert.Equal(5, liste.Count);
             Assert.Null(new Master().aviables.genereList(false));
         }
 
