@@ -183,7 +183,7 @@ namespace Market.Modele
             if (liste == null)
                 return;
 
-            string[] status = french ? new string[] { "A jour", "Mise a jour disponible", "Non installe" }
+            string[] status = french ? new string[] { "A jour", "Mise à jour disponible", "Non installé" }
                                      : new string[] { "Up to date", "Update available", "Not installed" };
             DataGridView grid = page.grid;
             grid.Rows.Clear();
@@ -210,7 +210,7 @@ namespace Market.Modele
 
             if (notify && param.notifications && updates > 0)
             {
-                page.notifyIcon.BalloonTipText = updates + (french ? " mise(s) a jour disponible(s)" : " update(s) available");
+                page.notifyIcon.BalloonTipText = updates + (french ? " mise(s) à jour disponible(s)" : " update(s) available");
                 page.notifyIcon.ShowBalloonTip(5000);
             }
         }
