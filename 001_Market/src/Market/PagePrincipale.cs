@@ -92,7 +92,8 @@ namespace Market
 
         private void BtParametres_Click(object sender, EventArgs e)
         {
-            new PageParametre(modele).ShowDialog(modele);
+            using (PageParametre parametres = new PageParametre(modele))
+                parametres.ShowDialog(modele);
             modele.param.save();
         }
 
