@@ -78,6 +78,14 @@ namespace Market.Tests
         }
 
         [Fact]
+        public void NeedremoveOfASoftNotInstalledInstallsIt()
+        {
+            Soft calc = executer(4, true);
+            Assert.True(calc.installed);
+            Assert.Equal("2", calc.versioninstalled.ToString());
+        }
+
+        [Fact]
         public void TaskForAQueuedSoftIsNotAdded()
         {
             modele.pause = true;

@@ -540,7 +540,7 @@ namespace Market.Modele
                 }
                 else
                 {
-                    if (needremove)
+                    if (needremove && installed)
                     {
                         return startUninstall(true);
                     }
