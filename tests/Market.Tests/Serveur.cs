@@ -23,7 +23,6 @@ namespace Market.Tests
         public Serveur()
         {
             Directory.CreateDirectory(dossier);
-            File.Copy(Path.Combine(racine, "stubs/market-data.json"), data);
             TcpListener libre = new TcpListener(IPAddress.Loopback, 0);
             libre.Start();
             int port = ((IPEndPoint)libre.LocalEndpoint).Port;

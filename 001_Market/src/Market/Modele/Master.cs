@@ -104,7 +104,7 @@ namespace Market.Modele
         /// </summary>
         public void updateTasks()
         {
-            if (!log.connected || !log.updateTasks())
+            if (!log.updateTasks())
                 return;
             foreach (Login.task t in log.tasklist)
             {
