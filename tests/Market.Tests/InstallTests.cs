@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
+using System.Windows.Forms;
 using Market.Modele;
 using Xunit;
 
@@ -64,6 +66,49 @@ namespace Market.Tests
             ancienne(101);
             Assert.True(modele.aviables.getByID(1).installed);
             Assert.False(executer(1, false).installed);
+
+            // A custom uninstall command is for silent uninstalls: without them, the entry's own switch stays.
+            ancienne(101);
+            modele.param.silentInstall = false;
+            modele.aviables.getByID(1).commandunistall = "/S";
+            Assert.False(executer(1, false).installed);
+        }
+
+        [Fact]
+        public void InstallLeavesAProcessOfAnotherNameRunning()
+        {
+            using (Process sleep = Process.Start("sleep", "60"))
+            {
+                modele.aviables.getByID(1).executable = Path.Combine(Serveur.dossier, "sleeper.exe");
+                Assert.True(executer(1, true).installed);
+                Assert.False(sleep.HasExited);
+                sleep.Kill();
+            }
+        }
+
+        [Fact]
+        public void DownloadIsRetriedOnceTheServerIsBack()
+        {
+            IWebProxy serveur = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
+            List<Form> avant = Application.OpenForms.Cast<Form>().ToList();
+            try
+            {
+                modele.addTask(new Master.Task(modele.aviables.getByID(1), true));
+                // The message box asks to retry: answer it once the server is reachable again.
+                attendre(() => Application.OpenForms.Cast<Form>().Except(avant).Any());
+                WebRequest.DefaultWebProxy = serveur;
+                Form question = Application.OpenForms.Cast<Form>().Except(avant).First();
+                question.Invoke(new MethodInvoker(() => question.DialogResult = DialogResult.Retry));
+                attendre(() => modele.runningtask == null);
+                Assert.True(modele.aviables.getByID(1).installed);
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = serveur;
+                foreach (Form f in Application.OpenForms.Cast<Form>().Except(avant).ToList())
+                    f.Invoke(new MethodInvoker(() => f.DialogResult = DialogResult.Cancel));
+            }
         }
 
         [Fact]

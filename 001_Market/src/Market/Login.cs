@@ -60,12 +60,12 @@ namespace Market
                 string operatingsystem = Environment.OSVersion.ToString() + " (" + (modele.Is64bit ? "64bits" : "32bits") + ") " +Thread.CurrentThread.CurrentCulture.EnglishName;
 
                 string Url = "http://market-server.example/market/request.php?login="
-                    + modele.param.login
+                    + Uri.EscapeDataString(modele.param.login)
                     + "&pass="
                     + modele.param.pass
                     + "&request=ping"
                     + "&computerid=" + modele.param.computerid
-                    + "&computername=" + modele.param.computername
+                    + "&computername=" + Uri.EscapeDataString(modele.param.computername)
                     + "&os=" + operatingsystem
                     + "&64bits=" + (modele.Is64bit ? 1 : 0)
                     + "&version=" + Application.ProductVersion
@@ -118,7 +118,7 @@ namespace Market
             try
             {
                 string Url = "http://market-server.example/market/request.php?login="
-                    + modele.param.login
+                    + Uri.EscapeDataString(modele.param.login)
                     + "&pass="
                     + modele.param.pass
                     + "&request=update"
@@ -162,7 +162,7 @@ namespace Market
                 if (connected)
                 {
                     string Url = "http://market-server.example/market/request.php?login="
-                        + modele.param.login
+                        + Uri.EscapeDataString(modele.param.login)
                         + "&pass="
                         + modele.param.pass
                         + "&request=task"
@@ -205,7 +205,7 @@ namespace Market
         {
             // step 1, calculate SHA1 hash from input
             SHA1 sha1 = System.Security.Cryptography.SHA1.Create();
-            byte[] inputBytes = System.Text.Encoding.ASCII.GetBytes(input);
+            byte[] inputBytes = System.Text.Encoding.UTF8.GetBytes(input);
             byte[] hash = sha1.ComputeHash(inputBytes);
 
             // step 2, convert byte array to hex string

@@ -229,7 +229,7 @@ namespace Market
             {
                 // This writes under HKEY_LOCAL_MACHINE. Any failure, such as a missing key or
                 // missing rights, lands in the catch and leaves param.startup unchanged.
-                RegistryKey rk = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true);
+                using (RegistryKey rk = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true))
                 if (cbStartup.Checked )
                 {
                     // The path is quoted so that paths with spaces still start; /silent is passed
@@ -238,9 +238,8 @@ namespace Market
                 }
                 else
                 {
-                    // DeleteValue throws if the entry is absent, so the setting is then not
-                    // updated.
-                    rk.DeleteValue("Altetro Market");
+                    // An absent entry is already what unchecking asks for.
+                    rk.DeleteValue("Altetro Market", false);
                 }
                 modele.param.startup = cbStartup.Checked;
             }

@@ -120,6 +120,7 @@ namespace Market.Modele
 		            p.Key.Close();
       			}
     }catch{}
+		if(key!=null)key.Close();
 		}
 		}
 	
@@ -199,7 +200,7 @@ namespace Market.Modele
 					}
 					foreach(string fileName in fileEntries)
 					{
-					  if(!fileName.Contains("uninstall")&&!fileName.Contains("unins000.exe")&&fileName.ToLower().EndsWith(".exe"))
+					  if(!fileName.ToLower().Contains("uninstall")&&!fileName.ToLower().Contains("unins000.exe")&&fileName.ToLower().EndsWith(".exe"))
 		    				{
 		    					FileVersionInfo myFileVersionInfo = FileVersionInfo.GetVersionInfo(fileName);
 		    					if(myFileVersionInfo.FileVersion!=null)
@@ -228,9 +229,9 @@ namespace Market.Modele
 							string[] fileEntries=getFiles(installloc,i);
 							foreach(string fileName in fileEntries)
 						    {
-								// The pattern is matched against the whole lowercased path, not
+								// The pattern is matched, ignoring case, against the whole path, not
 								// just the file name.
-								if(Regex.IsMatch(fileName.ToLower(),fileversionned.ToLower())){
+								if(Regex.IsMatch(fileName,fileversionned,RegexOptions.IgnoreCase)){
 						    				FileVersionInfo myFileVersionInfo = FileVersionInfo.GetVersionInfo(fileName);
 						    				if(myFileVersionInfo.FileVersion!=null)
 						    				    	{
@@ -250,10 +251,12 @@ namespace Market.Modele
         }
         
         /// <summary>
-        /// Returns only the files exactly depth folders below path, not those above it.
+        /// Returns only the files exactly depth folders below path, not those above it, and none
+        /// from an unreadable folder.
         /// </summary>
         private string[] getFiles(string path,int depth)
         {
+        	try{
         	if(depth>0)
             	{
                 	string[] dirs=Directory.GetDirectories(path);
@@ -267,6 +270,7 @@ namespace Market.Modele
             	else{
                 		return Directory.GetFiles(path);
             	}
+        	}catch{return new string[0];}
         }
         
         /// <summary>

@@ -239,15 +239,15 @@ namespace Market.Modele
                 {
                     if (!File.Exists(imagepath) || new FileInfo(imagepath).Length == 0)
                     {
-                        WebClient webClient = new WebClient();
-                        webClient.DownloadFile(new Uri(modele.baseurl + "icon" + ID + ".png"), imagepath);
+                        using (WebClient webClient = new WebClient())
+                            webClient.DownloadFile(new Uri(modele.baseurl + "icon" + ID + ".png"), imagepath);
                     }
 
                     using (FileStream fileStream = new FileStream(imagepath, FileMode.Open, FileAccess.Read))
                     {
                         using (Image tempimage = Image.FromStream(fileStream))
                         {
-                            bigicon = (Image)tempimage.Clone();    
+                            bigicon = new Bitmap(tempimage);    
                         }                        
                     }
                 }
@@ -329,7 +329,7 @@ namespace Market.Modele
 
                     if (arguments.Length > 1)
                     {
-                        if (commandunistall != null && commandunistall != "")
+                        if (commandunistall != null && commandunistall != "" && (commandunistall == "none" || modele.param.silentInstall))
                         {
                             if (commandunistall == "none")
                             {
@@ -485,6 +485,7 @@ namespace Market.Modele
                         {
                             return false;
                         }
+                        req = WebRequest.Create(url);
                     }
                 }
 
@@ -509,7 +510,7 @@ namespace Market.Modele
                             lastDownload = totalDownloadedByte;
                             startTime = DateTime.Now;
                             infos = (modele.french ? "Telechargement de " : "Downloading ") + this.nom + " " + (modele.pause ? (modele.french ? "PAUSE" : "PAUSED") : ("(" + Math.Round(speed / 1024) + " " + (modele.french ? "Ko/s" : "kB/s") + ")..."));
-                            progress = Math.Min(99, (int)(100 * totalDownloadedByte / totalBytes));
+                            progress = totalBytes > 0 ? Math.Min(99, (int)(100 * totalDownloadedByte / totalBytes)) : -1;
                             OnupdateProgress();
                         }
 
@@ -575,7 +576,7 @@ namespace Market.Modele
                     Process[] plist = Process.GetProcesses();
                     foreach (Process p in plist)
                     {
-                        if (this.executable.Contains(p.ProcessName))
+                        if (Path.GetFileNameWithoutExtension(this.executable) == p.ProcessName)
                         {
                             for (int i = 0; i < 10; i++)
                             {
@@ -594,6 +595,7 @@ namespace Market.Modele
                             if (!p.HasExited)
                                 p.Kill();
                         }
+                        p.Dispose();
                     }
                 }
             }
@@ -640,7 +642,7 @@ namespace Market.Modele
                 else if (setupFile.Contains(".msi"))
                 {
                     modele.installeur.StartInfo.FileName = "MsiExec.exe";
-                    modele.installeur.StartInfo.Arguments = " /i \"" + this.setupFile + "\"" + (modele.param.silentInstall ? "/quiet /norestart" : "");
+                    modele.installeur.StartInfo.Arguments = " /i \"" + this.setupFile + "\"" + (modele.param.silentInstall ? " /quiet /norestart" : "");
                 }
                 else if (modele.param.silentInstall)
                 {
@@ -742,8 +744,10 @@ namespace Market.Modele
         {
             try
             {
+                stateMutex.WaitOne();
                 if (modele.installeur == null)
                 {
+                    stateMutex.ReleaseMutex();
                     return;
                 }
                 bool hasexited = true;
@@ -769,6 +773,7 @@ namespace Market.Modele
             {
                 modele.connect.serveurRequest(Connexion.requesttype.erreur, caught.ToString());
             }
+            stateMutex.ReleaseMutex();
         }
 
         /// <summary>
