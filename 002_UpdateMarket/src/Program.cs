@@ -18,10 +18,9 @@ namespace UpdateMarket
             var identity = new WindowsPrincipal(WindowsIdentity.GetCurrent());
             if (true != identity.IsInRole(WindowsBuiltInRole.Administrator))
             {
-                RunElevated(Application.ExecutablePath);
-                // The elevated copy gets "admin" rather than the original arguments, so "/alone"
-                // or "/force" is lost when elevation happens; if the prompt is declined the copy
-                // never starts and this one still exits.
+                RunElevated(Application.ExecutablePath, string.Join(" ", argv));
+                // The elevated copy gets the original arguments, such as "/alone" or "/force"; if
+                // the prompt is declined the copy never starts and this one still exits.
                 Process.GetCurrentProcess().Kill();
             }
             if (argv.Length>0 && argv[0]=="/alone")
@@ -54,11 +53,11 @@ namespace UpdateMarket
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new Form1(bForce));
         }
-        static void RunElevated(string fileName)
+        static void RunElevated(string fileName, string arguments)
         {
             ProcessStartInfo processInfo = new ProcessStartInfo();
             processInfo.Verb = "runas";
-            processInfo.Arguments = "admin";
+            processInfo.Arguments = arguments;
             processInfo.FileName = fileName;
             try
             {
