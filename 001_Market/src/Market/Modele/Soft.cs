@@ -336,12 +336,7 @@ namespace Market.Modele
                                 modele.uninstalleur.StartInfo.Arguments = "";
                             }
                             else
-                            {
-                                if (modele.param.silentInstall)
-                                {
-                                    modele.uninstalleur.StartInfo.Arguments = commandunistall;
-                                }
-                            }
+                                modele.uninstalleur.StartInfo.Arguments = commandunistall;
                         }
                         else
                         {
