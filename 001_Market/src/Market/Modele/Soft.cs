@@ -255,15 +255,12 @@ namespace Market.Modele
 
                 if (bigicon != null)
                 {
-                    using (Graphics g = Graphics.FromImage(this.bigicon))
+                    this.icon = new Bitmap(30, 30, bigicon.PixelFormat);
+                    using (Graphics g = Graphics.FromImage(this.icon))
                     {
-                        this.icon = new Bitmap(30, 30, bigicon.PixelFormat);
-                        using (Graphics g2 = Graphics.FromImage(this.icon))
-                        {
-                            g2.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
-                            g2.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
-                            g2.DrawImage(this.bigicon, 0, 0, 30, 30);
-                        }
+                        g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
+                        g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
+                        g.DrawImage(this.bigicon, 0, 0, 30, 30);
                     }
                 }
             }
@@ -488,7 +485,7 @@ namespace Market.Modele
                 using (Stream filestream = File.OpenWrite(dlfile))
                 {
                     Byte[] buffer = new Byte[1024 * 4];
-                    int bytesRead = stream.Read(buffer, 0, 1024 * 4);
+                    int bytesRead = stream.Read(buffer, 0, buffer.Length);
                     bool dl = false;
                     while (!dl)
                     {
@@ -516,10 +513,10 @@ namespace Market.Modele
                         }
                         else
                         {
-                            int bufferlength = 1024 * 4;
+                            int bufferlength = buffer.Length;
                             if (modele.param.speedLimit > 0)
                             {
-                                bufferlength = Math.Min(1024 * 4, modele.param.speedLimit * 50);
+                                bufferlength = Math.Min(buffer.Length, modele.param.speedLimit * 50);
                             }
                             bytesRead = stream.Read(buffer, 0, bufferlength);
                             if (bytesRead == 0) dl = true;
@@ -544,10 +541,8 @@ namespace Market.Modele
                         return startinstall();
                 }
             }
-            catch (System.Threading.ThreadAbortException r)
+            catch (ThreadAbortException)
             {
-                var message = "";
-                message += r.Message;
                 return false;
             }
             catch (Exception e)
