@@ -45,8 +45,8 @@ namespace Market.Tests
             Assert.Equal("1.2", installed.getVersion("^Web Navigator", "", "", out exe));
             Assert.Equal("", exe);
             Assert.Equal("C:\\Web\\unins.exe", installed.getUninstall("^Web Navigator", null));
-            Assert.Equal("7", installed.getVersion2("^{abc}$", ""));
-            Assert.Equal("3.0", installed.getVersion2("^Mail Courier", ""));
+            Assert.Equal("7", installed.getRegistryVersion("^{abc}$", ""));
+            Assert.Equal("3.0", installed.getRegistryVersion("^Mail Courier", ""));
             Assert.Equal("5.0", installed.getVersion("^Text Writer", "x64", "", out exe));
             Assert.Equal("Text Writer x86", installed.getInstalledName("^Text Writer", "x86"));
             Assert.Equal("/no/file.exe", installed.getExec("^Text Writer", "x64"));

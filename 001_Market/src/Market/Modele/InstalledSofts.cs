@@ -155,7 +155,7 @@ namespace Market.Modele
 			return -1;
 		}
 		
-        public string getVersion2(string regex,string nomcontains){
+        public string getRegistryVersion(string regex,string nomcontains){
 		    if(isInstalled(regex,nomcontains))
 			    {
 				    return listeVersion[IndexOf(regex,nomcontains)];
@@ -179,7 +179,7 @@ namespace Market.Modele
 				}
 				if(installloc==""||!Directory.Exists(installloc))
 				{
-					return getVersion2(regex,nomcontains);
+					return getRegistryVersion(regex,nomcontains);
 				}
 				// With no pattern, the first .exe whose file name contains the regex text as plain
 				// lowercase text wins. Otherwise any .exe not named like an uninstaller is used.
@@ -211,12 +211,12 @@ namespace Market.Modele
 		    				}
 					}
 					
-					return getVersion2(regex,nomcontains);
+					return getRegistryVersion(regex,nomcontains);
 				}
 				else{
 					// "none" means only the registry version is used.
 					if(fileversionned=="none")
-					{return getVersion2(regex,nomcontains);}
+					{return getRegistryVersion(regex,nomcontains);}
 					else
 					{
 						//try to find file
@@ -241,7 +241,7 @@ namespace Market.Modele
 						    				}
 							}
 						}
-						return getVersion2(regex,nomcontains);
+						return getRegistryVersion(regex,nomcontains);
 					}
 				}
 			}
