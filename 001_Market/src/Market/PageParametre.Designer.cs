@@ -125,7 +125,7 @@ namespace Market {
 			this.labelPassForgot.TabIndex = 6;
 			this.labelPassForgot.TabStop = true;
 			this.labelPassForgot.Text = "mot de passe oublié ?";
-			this.labelPassForgot.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked);
+			this.labelPassForgot.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.labelPassForgot_LinkClicked);
 			// 
 			// cbSpeed
 			// 
@@ -288,7 +288,7 @@ namespace Market {
 			this.Name = "PageParametre";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "Paramètres";
-			this.Load += new System.EventHandler(this.Form1_Load);
+			this.Load += new System.EventHandler(this.PageParametre_Load);
 			this.groupLogin.ResumeLayout(false);
 			this.groupLogin.PerformLayout();
 			this.ResumeLayout(false);

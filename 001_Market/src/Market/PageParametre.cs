@@ -23,7 +23,7 @@ namespace Market
             this.modele = m;
             return base.ShowDialog();
         }
-        private void Form1_Load(object sender, EventArgs e)
+        private void PageParametre_Load(object sender, EventArgs e)
         {
             // The designer texts are French, so only English needs overwriting here.
             if(!modele.french)
@@ -59,8 +59,7 @@ namespace Market
             CbSilent.Checked = modele.param.silentInstall;
             cbStartup.Checked = modele.param.startup;
             cbPopup.Checked = modele.param.notifications;
-            int s = modele.param.speedLimit;
-            switch(s)
+            switch(modele.param.speedLimit)
             {
                 case 0:
                     cbSpeed.SelectedIndex = 0;
@@ -127,7 +126,7 @@ namespace Market
 
         private void cbSpeed_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Indices must match the order of cbSpeed.Items and the switch in Form1_Load; for
+            // Indices must match the order of cbSpeed.Items and the switch in PageParametre_Load; for
             // example, index 8 is the "<1 Mo/s" entry and stores 1000.
             switch(cbSpeed.SelectedIndex)
             {
@@ -199,7 +198,7 @@ namespace Market
             modele.param.notifications = cbPopup.Checked;
         }
 
-        private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void labelPassForgot_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             try
             {
@@ -234,7 +233,7 @@ namespace Market
                 {
                     // The path is quoted so that paths with spaces still start; /silent is passed
                     // on each boot.
-                    rk.SetValue("Altetro Market", "\"" + Application.ExecutablePath.ToString() + "\" /silent " );
+                    rk.SetValue("Altetro Market", "\"" + Application.ExecutablePath + "\" /silent " );
                 }
                 else
                 {
