@@ -204,8 +204,8 @@ namespace Market
         public string CalculateSHA1Hash(string input)
         {
             // step 1, calculate SHA1 hash from input
-            SHA1 sha1 = System.Security.Cryptography.SHA1.Create();
-            byte[] inputBytes = System.Text.Encoding.UTF8.GetBytes(input);
+            SHA1 sha1 = SHA1.Create();
+            byte[] inputBytes = Encoding.UTF8.GetBytes(input);
             byte[] hash = sha1.ComputeHash(inputBytes);
 
             // step 2, convert byte array to hex string
