@@ -16,7 +16,7 @@ namespace UpdateMarket
         {
             // Restart program and run as admin
             var identity = new WindowsPrincipal(WindowsIdentity.GetCurrent());
-            if (true != identity.IsInRole(WindowsBuiltInRole.Administrator))
+            if (!identity.IsInRole(WindowsBuiltInRole.Administrator))
             {
                 RunElevated(Application.ExecutablePath, string.Join(" ", argv));
                 // The elevated copy gets the original arguments, such as "/alone" or "/force"; if
