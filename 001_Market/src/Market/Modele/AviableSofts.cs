@@ -71,7 +71,7 @@ namespace Market.Modele{
                 // Programs with no current version for this architecture are left out of the list.
                 if(newver!=null){
                 string execname="";
-                string ver1=modele.installed.getVersion(s.regex,newver.nomcontains,s.fileversionned,out execname);
+                string versioninstalled=modele.installed.getVersion(s.regex,newver.nomcontains,s.fileversionned,out execname);
                 soft=new Soft(
                         s.id,
                         modele,
@@ -81,7 +81,7 @@ namespace Market.Modele{
                         newver.id,
                         newver.link,
                         modele.installed.isInstalled(s.regex,newver.nomcontains),
-                        ver1,
+                        versioninstalled,
                         modele.installed.getUninstall(s.regex,newver.nomcontains),
                         execname,
                         s.site,
