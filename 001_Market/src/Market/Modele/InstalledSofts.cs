@@ -53,9 +53,9 @@ namespace Market.Modele
                        select new { 
                               Name = subkey.Name, 
                               Application = subkey.GetValue("DisplayName"),
-                              Version = subkey.GetValue("DisplayVersion"),
-                              Version2 = subkey.GetValue("Version"),
-                              Version3 = subkey.GetValue("VersionMajor"),
+                              DisplayVersion = subkey.GetValue("DisplayVersion"),
+                              Version = subkey.GetValue("Version"),
+                              VersionMajor = subkey.GetValue("VersionMajor"),
                               Uninstall = subkey.GetValue("UninstallString"),
                               InstallLocation=subkey.GetValue("InstallLocation"),
                               Exec = subkey.GetValue("DisplayIcon"),
@@ -71,9 +71,9 @@ namespace Market.Modele
                     // Version fallback order: DisplayVersion, Version, VersionMajor, the file
                     // version of the DisplayIcon file, then the last word of the name ("Foo Bar
                     // 2.1" gives "2.1").
-                    if(p.Version==null||p.Version.ToString()==""){
-                        if(p.Version2==null||p.Version2.ToString()==""){
-                            if(p.Version3==null||p.Version3.ToString()==""){
+                    if(p.DisplayVersion==null||p.DisplayVersion.ToString()==""){
+                        if(p.Version==null||p.Version.ToString()==""){
+                            if(p.VersionMajor==null||p.VersionMajor.ToString()==""){
                                 if(p.Exec==null||!File.Exists(p.Exec.ToString()))
                                 {
                                     if(p.Application==null) {listeVersion.Add("");}
@@ -91,11 +91,11 @@ namespace Market.Modele
                                 }
                                 else{listeVersion.Add(FileVersionInfo.GetVersionInfo(p.Exec.ToString()).FileVersion);}
                             }
-                            else{listeVersion.Add(p.Version3.ToString());}
+                            else{listeVersion.Add(p.VersionMajor.ToString());}
                         }
-                        else{listeVersion.Add(p.Version2.ToString());}
+                        else{listeVersion.Add(p.Version.ToString());}
                     }
-                    else{listeVersion.Add(p.Version.ToString());}
+                    else{listeVersion.Add(p.DisplayVersion.ToString());}
 
 	    	 		if(p.Uninstall==null) listeUninstall.Add("");
 	    	 		else listeUninstall.Add(p.Uninstall.ToString());
